@@ -191,10 +191,8 @@ public class GamePlayManager : MonoBehaviour
 			{
 				if(PlayerPrefs.GetInt ("TimeOverRewVideo")==1)
 				{
-				}
-					// Runs regardless of the PlayerPrefs check above, because the empty block
-					// closes before this call.
 					RewVideoPanelShow();
+				}
 				
 			}
 			

@@ -106,7 +106,9 @@ public static class Scenes
         {
             var signal = Make("RED_IND_TRAIN", null, x, 1, z);
             Box(signal, 4, 4, 2, true);
-            signal.AddComponent<MeshRenderer>().enabled = false;
+            var light = signal.AddComponent<MeshRenderer>();
+            light.material = Art<Material>("RedLight");
+            light.enabled = false;
         }
         return game;
     }

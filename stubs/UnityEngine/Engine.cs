@@ -122,15 +122,18 @@ namespace UnityEngine
         /// <summary>Tells each pair of boxes that begins to overlap, and each pair with a trigger that stops.</summary>
         static void Touch()
         {
-            var live = colliders.Where(c => c.gameObject.activeInHierarchy).ToList();
+            var live = colliders.Where(c => c.gameObject.activeInHierarchy).Select(c =>
+            {
+                c.Bounds(out var min, out var max);
+                return (c, min, max);
+            }).ToList();
             var overlapping = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < live.Count; i++)
             {
-                live[i].Bounds(out var minA, out var maxA);
+                var (a, minA, maxA) = live[i];
                 for (int j = i + 1; j < live.Count; j++)
                 {
-                    Collider a = live[i], b = live[j];
-                    b.Bounds(out var minB, out var maxB);
+                    var (b, minB, maxB) = live[j];
                     if (a.gameObject == b.gameObject || Enumerable.Range(0, 3).Any(k => minA[k] >= maxB[k] || minB[k] >= maxA[k]))
                         continue;
                     overlapping.Add((a, b));

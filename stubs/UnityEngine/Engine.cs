@@ -25,7 +25,7 @@ namespace UnityEngine
         public static string scene { get; private set; }
         public static bool hasQuit { get; internal set; }
 
-        /// <summary>Drops every object, scene and setting of the run before.</summary>
+        /// <summary>Drops every object and scene of the run before, and its quit.</summary>
         public static void Reset()
         {
             destroying.AddRange(objects);

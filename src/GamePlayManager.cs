@@ -494,7 +494,7 @@ public class GamePlayManager : MonoBehaviour
 					{
 						// Reads the angle back from the transform, so -90 appears as 270. C
 						// controls Train2 and D controls Train1.
-						if(GameObject_BARRIER_C.transform.parent.transform.eulerAngles.x==270)
+						if(Mathf.Round(GameObject_BARRIER_C.transform.parent.transform.eulerAngles.x)==270)
 						{
 							TrainsSpeedString2="fast";
 						}
@@ -515,7 +515,7 @@ public class GamePlayManager : MonoBehaviour
 
 
 						
-						if(GameObject_BARRIER_D.transform.parent.transform.eulerAngles.x==270)
+						if(Mathf.Round(GameObject_BARRIER_D.transform.parent.transform.eulerAngles.x)==270)
 						{
 							TrainsSpeedString1="fast";
 						}
@@ -645,9 +645,9 @@ public class GamePlayManager : MonoBehaviour
 		// Mission 10 is the last: instead of advancing, it reloads the current scene. Otherwise
 		// the mission counter and the scene index advance together, so scene order must match
 		// mission order.
-		if(PlayerPrefs.GetInt("CurrentMission")!=10)
+		if(PlayerPrefs.GetInt("CurrentMission",1)!=10)
 		{
-			PlayerPrefs.SetInt ("CurrentMission",PlayerPrefs.GetInt("CurrentMission")+1);
+			PlayerPrefs.SetInt ("CurrentMission",PlayerPrefs.GetInt("CurrentMission",1)+1);
 		Application.LoadLevel(Application.loadedLevel + 1);
 		}
 		else
@@ -722,14 +722,14 @@ public class GamePlayManager : MonoBehaviour
 
 	public void MissionCompleted()
 	{
-		if(PlayerPrefs.GetInt("CurrentMission")==10)
+		if(PlayerPrefs.GetInt("CurrentMission",1)==10)
 		{
 
 		}
 		else
 		{
 		// Unlocks the next level by writing 2 to its key. Mission 10 has no next level.
-		PlayerPrefs.SetInt ("Level_"+(PlayerPrefs.GetInt("CurrentMission")+1),2);
+		PlayerPrefs.SetInt ("Level_"+(PlayerPrefs.GetInt("CurrentMission",1)+1),2);
 		}
 
 		// The timeScale guard makes completion run only once, because repeated calls after the
@@ -796,7 +796,7 @@ public class GamePlayManager : MonoBehaviour
 	/// </summary>
 	void SetMissionsData()
 	{
-		mission =PlayerPrefs.GetInt("CurrentMission");
+		mission =PlayerPrefs.GetInt("CurrentMission",1);
 		string GoalTask="No Data";
 		if(mission==1)
 		{ 

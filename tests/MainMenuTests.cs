@@ -22,6 +22,7 @@ public class MainMenuTests : PlayerTest
             Assert.Contains(line, saved);
         Assert.Contains("    MainMenuPanel at", printed);
         Assert.Contains("SoundButton sprite SoundOn ", printed);
+        Assert.Equal("0/10", Text("TaskTimer"));
         foreach (var panel in new[] { "LevelsPanel", "LevelsPanel_1", "LevelsPanel_2", "ExitPanel", "LoadingPanel" })
             Assert.DoesNotContain(" " + panel + " ", printed);
     }

@@ -67,6 +67,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Floor(float f) => (float)Math.Floor(f);
+        public static float Round(float f) => (float)Math.Round(f);
 
         internal static string Text(float f) => f.ToString("0.##", CultureInfo.InvariantCulture);
     }

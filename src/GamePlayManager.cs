@@ -10,10 +10,10 @@ using UnityEngine.Advertisements;
 public class GamePlayManager : MonoBehaviour
 {
 	
-	private static GamePlayManager instancee = null;
-	public static GamePlayManager Instancee 
+	private static GamePlayManager instance = null;
+	public static GamePlayManager Instance 
 	{
-		get{return instancee;}
+		get{return instance;}
 	}
 
 	public GameObject Green1;
@@ -70,7 +70,7 @@ public class GamePlayManager : MonoBehaviour
 	public Text TaskTimer;
 
 	void Awake(){
-		instancee = this;
+		instance = this;
 	}
 
 	static  public int passedVehicles=0;

@@ -26,7 +26,7 @@ public class TrainTrigger : MonoBehaviour
         // The train's own source is turned off so its noise stops; the siren plays from Center
         // instead.
         gameObject.GetComponent<AudioSource>().enabled = false;
-        GamePlayManager.Instancee.MissionFailed();
+        GamePlayManager.Instance.MissionFailed();
 
         // Invoked by name, so renaming CrashSirenSound silently drops the siren.
         Invoke("CrashSirenSound", 1.5f);
@@ -44,12 +44,12 @@ public class TrainTrigger : MonoBehaviour
         // train2 ignores TRAIN_TRIGGER1.
         if (Col.transform.name == "TRAIN_TRIGGER1" && this.gameObject.name == "train1")
         {
-            GamePlayManager.Instancee.ResetTrain1();
+            GamePlayManager.Instance.ResetTrain1();
             ChangeMatOfTrain();
         }
         else if (Col.transform.name == "TRAIN_TRIGGER2" && this.gameObject.name == "train2")
         {
-            GamePlayManager.Instancee.ResetTrain2();
+            GamePlayManager.Instance.ResetTrain2();
             ChangeMatOfTrain();
         }
         else if (Col.transform.name == "RED_IND_TRAIN")

@@ -182,7 +182,7 @@ public class VehicleController : MonoBehaviour
             // This is counted on every pass, so a looping vehicle adds to the count again each
             // lap.
             GamePlayManager.passedVehicles++;
-            GamePlayManager.Instancee.SetTaskData();
+            GamePlayManager.Instance.SetTaskData();
         }
 
     }

@@ -236,7 +236,7 @@ public class GamePlayTests : PlayerTest
         StartMission(10);
         GamePlayManager.passedVehicles = 119;
         var printed = Run("tap BARIERA", "tap BARIERC", "tap BARIERD", "wait 8");
-        GamePlayManager.Instancee.MissionCompleted();
+        GamePlayManager.Instance.MissionCompleted();
         printed += Run("wait 2");
 
         Assert.Equal("120/120", Text("TaskTimer"));

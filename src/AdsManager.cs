@@ -39,12 +39,12 @@ public class AdsManager : MonoBehaviour
 		Advertisement.Show ("interstitial");
 	}
 
-	public void nativeaddLarge()
+	public void nativeAdLarge()
 	{
 		Advertisement.Show ("large native");
 	}
 
-	public void Nativealargedestroy()
+	public void nativeAdLargeDestroy()
 	{
 		Advertisement.Hide ("large native");
 	}
@@ -59,12 +59,12 @@ public class AdsManager : MonoBehaviour
 		Advertisement.Show ("interstitial: quit");
 	}
 
-	public void newLevelPauseddd()
+	public void newLevelPaused()
 	{
 		Advertisement.Show ("interstitial: level paused");
 	}
 
-	public void newLevelCompleteee()
+	public void newLevelComplete()
 	{
 		Advertisement.Show ("interstitial: level complete");
 	}

@@ -603,7 +603,7 @@ public class GamePlayManager : MonoBehaviour
 	{
 		if(Application.loadedLevel!=1)
 			{
-				AdsManager.Instance.newLevelPauseddd ();	
+				AdsManager.Instance.newLevelPaused ();	
 				AdsManager.Instance.ShowBannerAtBottom();
 			}
 		audioSource.PlayOneShot(ButtonSound, 1f);
@@ -757,7 +757,7 @@ public class GamePlayManager : MonoBehaviour
 		{
 			if(Application.loadedLevel!=1)
 			{
-				AdsManager.Instance.newLevelCompleteee ();
+				AdsManager.Instance.newLevelComplete ();
 				AdsManager.Instance.ShowBannerAtBottom();
 			}
 		}

@@ -145,7 +145,7 @@ using UnityEngine.UI;
 	                LevelsPanel_1.SetActive(false);
 	                LevelsPanel_2.SetActive(false);
 	                ExitPanel.SetActive(false);
-	                AdsManager.Instance.Nativealargedestroy();
+	                AdsManager.Instance.nativeAdLargeDestroy();
 	            }
 
 	            else if (LevelsPanel.activeSelf == true)
@@ -185,7 +185,7 @@ using UnityEngine.UI;
 	        LevelsPanel_1.SetActive(false);
 	        LevelsPanel_2.SetActive(false);
 	        ExitPanel.SetActive(false);
-	        AdsManager.Instance.Nativealargedestroy();
+	        AdsManager.Instance.nativeAdLargeDestroy();
 	        AdsManager.Instance.newbackpress();
 	    }
 
@@ -198,7 +198,7 @@ using UnityEngine.UI;
 	        LevelsPanel_1.SetActive(false);
 	        LevelsPanel_2.SetActive(false);
 	        ExitPanel.SetActive(true);
-	        AdsManager.Instance.nativeaddLarge();
+	        AdsManager.Instance.nativeAdLarge();
 	        AdsManager.Instance.newlevelquit();
 
 	    }
@@ -217,7 +217,7 @@ using UnityEngine.UI;
 	        audioSource.PlayOneShot(impact, 0.7F);
 	        // Hides only the second level panel; the rest of the level list stays open.
 	        LevelsPanel_2.SetActive(false);
-	        AdsManager.Instance.nativeaddLarge();
+	        AdsManager.Instance.nativeAdLarge();
 	    }
 
 
@@ -229,7 +229,7 @@ using UnityEngine.UI;
 	        LevelsPanel_1.SetActive(false);
 	        LevelsPanel_2.SetActive(false);
 	        ExitPanel.SetActive(false);
-	        AdsManager.Instance.Nativealargedestroy();
+	        AdsManager.Instance.nativeAdLargeDestroy();
 
 	    }
 
@@ -328,7 +328,7 @@ using UnityEngine.UI;
 
 	    public void Levels(int a)
 	    {
-	        AdsManager.Instance.Nativealargedestroy();
+	        AdsManager.Instance.nativeAdLargeDestroy();
 	        AdsManager.Instance.HideBanner();
 	        audioSource.PlayOneShot(impact, 0.7F);
 	        LoadingPanel.SetActive(true);

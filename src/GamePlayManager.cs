@@ -62,7 +62,7 @@ public class GamePlayManager : MonoBehaviour
 	private int mission;
 	private GameObject PauseButton;
 	private GameObject SButton;
-	private  GameObject slidder;
+	private  GameObject slider;
 	private  float TrainsSpeed1;
 	private float TrainsSpeed2;
 	float time;
@@ -98,10 +98,10 @@ public class GamePlayManager : MonoBehaviour
 		passedVehicles=0;
 		PauseButton = GameObject.Find ("PAUSE");
 		 SButton= GameObject.Find ("S");
-		slidder= GameObject.Find ("Slider");
-		if(slidder)
+		slider= GameObject.Find ("Slider");
+		if(slider)
 		{
-			slidder.GetComponent<Slider>().maxValue=65f;
+			slider.GetComponent<Slider>().maxValue=65f;
 		}
 		audioSource=GetComponent<AudioSource>();
 
@@ -223,10 +223,10 @@ public class GamePlayManager : MonoBehaviour
 	{
 		if(Time.timeScale==1f)
 		{
-		if(slidder)
+		if(slider)
 		{
 			// The camera field of view follows the slider, which Start caps at 65.
-			GameObject.Find("Main Camera").GetComponent<Camera>().fieldOfView =slidder.GetComponent<Slider>().value;
+			GameObject.Find("Main Camera").GetComponent<Camera>().fieldOfView =slider.GetComponent<Slider>().value;
 		}
 		if(TrainsSpeedString1=="fast")
 		{
@@ -544,8 +544,8 @@ public class GamePlayManager : MonoBehaviour
 					if(SButton){
 						SButton.SetActive(true);
 					}
-					if(slidder){
-						slidder.SetActive(true);
+					if(slider){
+						slider.SetActive(true);
 					}
 				}
 				
@@ -563,8 +563,8 @@ public class GamePlayManager : MonoBehaviour
 				if(SButton){
 					SButton.SetActive(false);
 				}
-				if(slidder){
-					slidder.SetActive(false);
+				if(slider){
+					slider.SetActive(false);
 				}
 			}
 		}
@@ -922,53 +922,53 @@ public class GamePlayManager : MonoBehaviour
 
 	public void HelpForMissions()
 	{
-		string MissoinDetail="No Data";
+		string MissionDetail="No Data";
 
 		if(mission==1)
 		{ 
 			
-			MissoinDetail=" > : MISSION 1 \n > : Click On Barriers to Control Crossing. \n > : Pass 10 vehicles From Railway Line road Cross."; 
+			MissionDetail=" > : MISSION 1 \n > : Click On Barriers to Control Crossing. \n > : Pass 10 vehicles From Railway Line road Cross."; 
 			
 		}
 		if(mission==2)
 		{
-			 MissoinDetail=" > : MISSION 2 \n > : Click On Barriers to Control Crossing. \n > : Pass 15 vehicles From Railway Line road Cross.";
+			 MissionDetail=" > : MISSION 2 \n > : Click On Barriers to Control Crossing. \n > : Pass 15 vehicles From Railway Line road Cross.";
 		}
 		if(mission==3)
 		{
-			 MissoinDetail=" > : MISSION 3 \n > : Click On Barriers to Control Crossing. \n > : Pass 20 vehicles From Railway Line road Cross.";
+			 MissionDetail=" > : MISSION 3 \n > : Click On Barriers to Control Crossing. \n > : Pass 20 vehicles From Railway Line road Cross.";
 		}
 		if(mission==4)
 		{
-			 MissoinDetail=" > : MISSION 4 \n > : Click On Barriers to Control Crossing. \n > : Pass 30 vehicles From Railway Line road Cross.";
+			 MissionDetail=" > : MISSION 4 \n > : Click On Barriers to Control Crossing. \n > : Pass 30 vehicles From Railway Line road Cross.";
 		}
 		if(mission==5)
 		{
-			 MissoinDetail=" > : MISSION 5 \n > : Click On Barriers to Control Crossing. \n > : Pass 50 vehicles From Railway Line road Cross.";
+			 MissionDetail=" > : MISSION 5 \n > : Click On Barriers to Control Crossing. \n > : Pass 50 vehicles From Railway Line road Cross.";
 		}
 		if(mission==6)
 		{
-			 MissoinDetail=" > : MISSION 6 \n > : Click On Barriers to Control Crossing. \n > : Pass 60 vehicles From Railway Line road Cross. Stop Train using Train Signals and Pass Ambulance Fast";
+			 MissionDetail=" > : MISSION 6 \n > : Click On Barriers to Control Crossing. \n > : Pass 60 vehicles From Railway Line road Cross. Stop Train using Train Signals and Pass Ambulance Fast";
 		}
 		if(mission==7)
 		{
-			 MissoinDetail=" > : MISSION 7 \n > : Click On Barriers to Control Crossing. \n > : Pass 70 vehicles From Railway Line road Cross.";
+			 MissionDetail=" > : MISSION 7 \n > : Click On Barriers to Control Crossing. \n > : Pass 70 vehicles From Railway Line road Cross.";
 		}
 		if(mission==8)
 		{
-			 MissoinDetail=" > : MISSION 8 \n > : Click On Barriers to Control Crossing. \n > : Pass 80 vehicles From Railway Line road Cross. Stop Train using Train Signals and Pass Ambulance Fast";
+			 MissionDetail=" > : MISSION 8 \n > : Click On Barriers to Control Crossing. \n > : Pass 80 vehicles From Railway Line road Cross. Stop Train using Train Signals and Pass Ambulance Fast";
 		}
 		if(mission==9)
 		{
-			MissoinDetail=" > : MISSION 9 \n > : Click On Barriers to Control Crossing. \n > : Pass 100 vehicles From Railway Line road Cross.";
+			MissionDetail=" > : MISSION 9 \n > : Click On Barriers to Control Crossing. \n > : Pass 100 vehicles From Railway Line road Cross.";
 		}
 		if(mission==10)
 		{
-			MissoinDetail=" > : MISSION 10 \n > : Click On Barriers to Control Crossing. \n > : Pass 120 vehicles From Railway Line road Cross.";
+			MissionDetail=" > : MISSION 10 \n > : Click On Barriers to Control Crossing. \n > : Pass 120 vehicles From Railway Line road Cross.";
 		}
 		// Child indices 1 to 3 of the help panel must stay in this order, with a Text component on
 		// each.
-		Panel_Help.transform.GetChild (3).transform.GetComponent<Text>().text= MissoinDetail;
+		Panel_Help.transform.GetChild (3).transform.GetComponent<Text>().text= MissionDetail;
 		Panel_Help.transform.GetChild (3).transform.GetComponent<Text>().color=Color.yellow;
 		Panel_Help.transform.GetChild (1).transform.GetComponent<Text>().color=Color.black;
 		Panel_Help.transform.GetChild (2).transform.GetComponent<Text>().color=Color.white;

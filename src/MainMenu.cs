@@ -24,7 +24,7 @@ using UnityEngine.UI;
 	    public int levelsCount;
 	    private AsyncOperation async;
 
-	    private int arr = 9;
+	    private int rotAngle = 9;
 
 
 	    // Use this for initialization
@@ -105,8 +105,8 @@ using UnityEngine.UI;
 	        RenderSettings.skybox.SetFloat("_Rotation", Time.time * 0.1f);//move skycube
 	        // Spins 5 degrees per frame rather than per second, so speed follows frame rate: at 60
 	        // fps that is 300 degrees per second.
-	        RotImage.transform.eulerAngles = new Vector3(0, 0, -arr);
-	        arr = arr + 5;
+	        RotImage.transform.eulerAngles = new Vector3(0, 0, -rotAngle);
+	        rotAngle = rotAngle + 5;
 
 	        // Checked every frame so the button disappears as soon as the purchase flag changes.
 	        if (PlayerPrefs.GetInt("Removeads") == 1)
@@ -262,62 +262,62 @@ using UnityEngine.UI;
 
 	        AdsManager.Instance.Rewardedvideo();
 
-	        int a = 0;
+	        int unlocked = 0;
 
 	        if (PlayerPrefs.GetInt("RevVideoUnlockNext") == 2)
 	        {
-	            // Only the lowest-numbered locked level from 2 to 10 is unlocked, because a blocks
-	            // later checks. For example, with Level_2 and Level_3 at 2 and Level_4 at 1, only
-	            // Level_4 changes. Levels above 10 are never reached.
-	            if (a == 0 && PlayerPrefs.GetInt("Level_2") == 1)
+	            // Only the lowest-numbered locked level from 2 to 10 is unlocked, because unlocked
+	            // blocks later checks. For example, with Level_2 and Level_3 at 2 and Level_4 at 1,
+	            // only Level_4 changes. Levels above 10 are never reached.
+	            if (unlocked == 0 && PlayerPrefs.GetInt("Level_2") == 1)
 	            {
-	                a++;
+	                unlocked++;
 	                PlayerPrefs.SetInt("Level_2", 2);
 	            }
-	            if (a == 0 && PlayerPrefs.GetInt("Level_3") == 1)
+	            if (unlocked == 0 && PlayerPrefs.GetInt("Level_3") == 1)
 	            {
-	                a++;
+	                unlocked++;
 	                PlayerPrefs.SetInt("Level_3", 2);
 
 	            }
-	            if (a == 0 && PlayerPrefs.GetInt("Level_4") == 1)
+	            if (unlocked == 0 && PlayerPrefs.GetInt("Level_4") == 1)
 	            {
-	                a++;
+	                unlocked++;
 	                PlayerPrefs.SetInt("Level_4", 2);
 
 	            }
-	            if (a == 0 && PlayerPrefs.GetInt("Level_5") == 1)
+	            if (unlocked == 0 && PlayerPrefs.GetInt("Level_5") == 1)
 	            {
-	                a++;
+	                unlocked++;
 	                PlayerPrefs.SetInt("Level_5", 2);
 
 	            }
-	            if (a == 0 && PlayerPrefs.GetInt("Level_6") == 1)
+	            if (unlocked == 0 && PlayerPrefs.GetInt("Level_6") == 1)
 	            {
-	                a++;
+	                unlocked++;
 	                PlayerPrefs.SetInt("Level_6", 2);
 
 	            }
-	            if (a == 0 && PlayerPrefs.GetInt("Level_7") == 1)
+	            if (unlocked == 0 && PlayerPrefs.GetInt("Level_7") == 1)
 	            {
-	                a++;
+	                unlocked++;
 	                PlayerPrefs.SetInt("Level_7", 2);
 
 	            }
-	            if (a == 0 && PlayerPrefs.GetInt("Level_8") == 1)
+	            if (unlocked == 0 && PlayerPrefs.GetInt("Level_8") == 1)
 	            {
-	                a++;
+	                unlocked++;
 	                PlayerPrefs.SetInt("Level_8", 2);
 	            }
-	            if (a == 0 && PlayerPrefs.GetInt("Level_9") == 1)
+	            if (unlocked == 0 && PlayerPrefs.GetInt("Level_9") == 1)
 	            {
-	                a++;
+	                unlocked++;
 	                PlayerPrefs.SetInt("Level_9", 2);
 
 	            }
-	            if (a == 0 && PlayerPrefs.GetInt("Level_10") == 1)
+	            if (unlocked == 0 && PlayerPrefs.GetInt("Level_10") == 1)
 	            {
-	                a++;
+	                unlocked++;
 	                PlayerPrefs.SetInt("Level_10", 2);
 
 	            }
@@ -326,7 +326,7 @@ using UnityEngine.UI;
 
 	    }
 
-	    public void Levels(int a)
+	    public void Levels(int level)
 	    {
 	        AdsManager.Instance.nativeAdLargeDestroy();
 	        AdsManager.Instance.HideBanner();
@@ -337,8 +337,8 @@ using UnityEngine.UI;
 	        LevelsPanel_2.SetActive(false);
 	        // The chosen level is saved before loading. The scene must be named "GamePlay" plus
 	        // the number, e.g. 3 gives "GamePlay3", and must be in the build.
-	        PlayerPrefs.SetInt("CurrentMission", a);
-	        Application.LoadLevelAsync("GamePlay" + a);
+	        PlayerPrefs.SetInt("CurrentMission", level);
+	        Application.LoadLevelAsync("GamePlay" + level);
 
 	    }
 

@@ -91,11 +91,11 @@ public class TrainTrigger : MonoBehaviour
             transform.GetChild(4).gameObject.SetActive(true);
         }
     }
-    private void OnTriggerExit(Collider Col1)
+    private void OnTriggerExit(Collider Col)
     {
-        if (Col1.transform.name == "RED_IND_TRAIN")
+        if (Col.transform.name == "RED_IND_TRAIN")
         {
-            Col1.GetComponent<MeshRenderer>().enabled = false;
+            Col.GetComponent<MeshRenderer>().enabled = false;
         }
     }
 

@@ -12,7 +12,7 @@ public class VehicleController : MonoBehaviour
     float VehicleSpeed = 5f;
     Vector3 ThisVehicleInitialPosition;
     float RayValue;
-    Vector3 temp;
+    Vector3 RayStart;
 
     // Use this for initialization
     void Start()
@@ -95,42 +95,42 @@ public class VehicleController : MonoBehaviour
         {
             // The ray starts RayValue ahead of the vehicle's centre at height 0.9. For a BUS at
             // x=10, it starts at x=15.
-            temp = new Vector3(gameObject.transform.position.x + RayValue, 0.9f, gameObject.transform.position.z);
+            RayStart = new Vector3(gameObject.transform.position.x + RayValue, 0.9f, gameObject.transform.position.z);
             // "(1)" vehicles travel toward -x, so their ray starts behind in x.
             if (gameObject.name == "TANKER (1)")
             {
-                temp = new Vector3(gameObject.transform.position.x - RayValue, 0.9f, gameObject.transform.position.z);
+                RayStart = new Vector3(gameObject.transform.position.x - RayValue, 0.9f, gameObject.transform.position.z);
             }
             if (gameObject.name == "BUS (1)")
             {
-                temp = new Vector3(gameObject.transform.position.x - RayValue, 0.9f, gameObject.transform.position.z);
+                RayStart = new Vector3(gameObject.transform.position.x - RayValue, 0.9f, gameObject.transform.position.z);
             }
             if (gameObject.name == "VAN (1)")
             {
-                temp = new Vector3(gameObject.transform.position.x - RayValue, 0.9f, gameObject.transform.position.z);
+                RayStart = new Vector3(gameObject.transform.position.x - RayValue, 0.9f, gameObject.transform.position.z);
             }
             if (gameObject.name == "TAXI (1)")
             {
-                temp = new Vector3(gameObject.transform.position.x - RayValue, 0.9f, gameObject.transform.position.z);
+                RayStart = new Vector3(gameObject.transform.position.x - RayValue, 0.9f, gameObject.transform.position.z);
             }
             if (gameObject.name == "PICKUP (1)")
             {
-                temp = new Vector3(gameObject.transform.position.x - RayValue, 0.9f, gameObject.transform.position.z);
+                RayStart = new Vector3(gameObject.transform.position.x - RayValue, 0.9f, gameObject.transform.position.z);
             }
             if (gameObject.name == "PICKUPP (1)")
             {
-                temp = new Vector3(gameObject.transform.position.x - RayValue, 0.9f, gameObject.transform.position.z);
+                RayStart = new Vector3(gameObject.transform.position.x - RayValue, 0.9f, gameObject.transform.position.z);
             }
             if (gameObject.name == "YELLOWCAR (1)")
             {
-                temp = new Vector3(gameObject.transform.position.x - RayValue, 0.9f, gameObject.transform.position.z);
+                RayStart = new Vector3(gameObject.transform.position.x - RayValue, 0.9f, gameObject.transform.position.z);
             }
 
             RaycastHit hit;
-            Debug.DrawRay(temp, transform.forward, Color.green, RayValue);
+            Debug.DrawRay(RayStart, transform.forward, Color.green, RayValue);
             // Only "Vehicle"-tagged hits stop the vehicle; anything else, the train included, lets
             // it keep driving.
-            if (Physics.Raycast(temp, transform.forward, out hit, RayValue))
+            if (Physics.Raycast(RayStart, transform.forward, out hit, RayValue))
             {
                 if (hit.transform.gameObject.tag == "Vehicle")
                 {

@@ -179,10 +179,8 @@ public class GamePlayManager : MonoBehaviour
 			time = time - 1;
 			
 			string minutes = Mathf.Floor(time / 60).ToString("00");
-			// For whole seconds this gives e.g. time 75 -> "01:15". The milliseconds string is
-			// never displayed.
+			// For whole seconds this gives e.g. time 75 -> "01:15".
 			string seconds = (time % 60).ToString("00");
-			string milliseconds = ((time*100)%100).ToString("000");
 			CountDownTimer.text = "" + minutes + ":" + seconds;   
 			
 			// Exact text matches fire once per second value, so each is hit only if the countdown

@@ -66,7 +66,7 @@ public class TrainTrigger : MonoBehaviour
         // The integer upper bound is exclusive, so this picks 1 to 5, loaded as a Resources
         // material of that name.
         int MatType = Random.Range(1, 6);
-        Material Mat = Resources.Load(string.Empty + MatType, typeof(Material)) as Material;
+        Material Mat = Resources.Load(MatType.ToString(), typeof(Material)) as Material;
         transform.GetChild(0).GetComponent<MeshRenderer>().material = Mat;
         transform.GetChild(1).GetComponent<MeshRenderer>().material = Mat;
         transform.GetChild(2).GetComponent<MeshRenderer>().material = Mat;
